@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TutorialScript11 : MonoBehaviour {
+
+	public Text titleText;
+	public Text text1;
+
+	/// <summary>
+	/// Scales the Inspector sizes once, then loads the shared title and the single Game11 line.
+	/// </summary>
+	void Awake () 
+	{
+		float tFontSize = LocalizationClass.GetTextScaleFloat ();
+		titleText.fontSize = (int)(titleText.fontSize * tFontSize);
+		text1.fontSize = (int)(text1.fontSize * tFontSize);
+
+        titleText.text = LocalizationClass.GetTextValue ("Game.Tutorial.Title");
+		text1.text = LocalizationClass.GetTextValue ("Game11.Tutorial.Text1");
+	}
+}
