@@ -29,6 +29,7 @@ public class TopBarScript : MonoBehaviour
 	{
 		if (GameManager.paused || GameManager.end || GameManager.tutorial)
 		{
+			refreshText();
 			return;
 		}
 
