@@ -78,7 +78,7 @@ public static class Game
 		}
 	}
 
-	/// <summary>A finger that begins at the first point, moves through the others a frame each and lifts at the last.</summary>
+	/// <summary>A finger that begins at the first point, moves through the others a frame each and lifts at the last, then is off the screen for a frame.</summary>
 	static void touch(float[] xy)
 	{
 		int points = xy.Length / 2;
@@ -106,6 +106,8 @@ public static class Game
 			});
 			Frames(1);
 		}
+		// The finger is off the screen before anything else happens.
+		Frames(1);
 	}
 
 	/// <summary>A UI button or an animation event: calls the method on the scene's script of that name.</summary>

@@ -23,6 +23,7 @@ public class BulbScript10 : MonoBehaviour {
 		position.y = -4.5f + 0.5f * Mathf.Sin(angle);
 		transform.position = position;
 		
+		currTime = 0;
 		animTime = Random.Range(1f,1.5f);
 		float randScale = Random.Range(0.3f,0.6f);
 		firstScale = new Vector3(randScale,randScale,1);
@@ -34,8 +35,7 @@ public class BulbScript10 : MonoBehaviour {
 	
 	void Update () {
 		if (!GameManager.paused && !GameManager.end && GameManager.instructionShown){
-			// currTime is never reset, so once a bulb has run its time, any later OnEnable
-			// deactivates it on its next update.
+			// currTime starts from 0 on each OnEnable, so every showing grows over its whole animTime.
 			if (currTime < animTime){
 				transform.localScale = Vector3.Lerp(firstScale, Vector3.one*BULB_SCALE, currTime/animTime);
 				currTime += Time.deltaTime;

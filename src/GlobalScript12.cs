@@ -175,8 +175,8 @@ public class GlobalScript12 : MonoBehaviour {
 					// units before upgrades.
 					dropAmount = UnityEngine.Random.Range(MIN_DROP, MAX_DROP);
 					
-					powderDropLeft.SetActive(true);
 					powderDropLeftTransform.position = new Vector3(-2, -0.75f, 0);
+					powderDropLeft.SetActive(true);
 					dropRot = nextZRotation;
 					if (KitchenSaga.SOUND_ON == 1) {
 						sound.Play();
@@ -187,8 +187,8 @@ public class GlobalScript12 : MonoBehaviour {
 					dropState = -1;
 					dropAmount = UnityEngine.Random.Range(MIN_DROP, MAX_DROP);
 
-					powderDropRight.SetActive(true);
 					powderDropRightTransform.position = new Vector3(2.2f, -0.75f, 0);
+					powderDropRight.SetActive(true);
 					dropRot = nextZRotation;
 					if (KitchenSaga.SOUND_ON == 1) {
 						sound.Play();
@@ -202,8 +202,8 @@ public class GlobalScript12 : MonoBehaviour {
 					dropState = 1;
 					dropAmount = UnityEngine.Random.Range(MIN_DROP, MAX_DROP);
 
-					powderDropLeft.SetActive(true);
 					powderDropLeftTransform.position = new Vector3(-2, -0.75f, 0);
+					powderDropLeft.SetActive(true);
 					dropRot = nextZRotation;
 					if (KitchenSaga.SOUND_ON == 1) {
 						sound.Play();
@@ -215,8 +215,8 @@ public class GlobalScript12 : MonoBehaviour {
 					dropState = -1;
 					dropAmount = UnityEngine.Random.Range(MIN_DROP, MAX_DROP);
 
-					powderDropRight.SetActive(true);
 					powderDropRightTransform.position = new Vector3(2.2f, -0.75f, 0);
+					powderDropRight.SetActive(true);
 					dropRot = nextZRotation;
 					if (KitchenSaga.SOUND_ON == 1) {
 						sound.Play();

@@ -309,11 +309,10 @@ public class GlobalScript14 : MonoBehaviour
 	private void updateTimeText()
 	{
 		int num = (int)swipeCountdown;
-		// The fraction becomes milliseconds with no zero padding, so 1.05 s is shown as "1.50" and
-		// not "1.050".
+		// The fraction becomes milliseconds padded to three digits, so 1.05 s is shown as "1.050".
 		int num2 = (int)(Mathf.Repeat(swipeCountdown, 1f) * 1000f);
 		string text = string.Empty + num;
-		string text2 = string.Empty + num2;
+		string text2 = num2.ToString("000");
 		timeTextScript.setText(text + "." + text2);
 	}
 

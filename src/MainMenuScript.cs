@@ -124,9 +124,10 @@ public class MainMenuScript : MonoBehaviour
 			int rateCounter = PlayerPrefs.GetInt("RateCounter", 0);
 			int rateCondition = PlayerPrefs.GetInt("RateCondition", 0);
 			if (rateCounter >= 0 && rateCondition == 1) {
-				// The counter wraps at 5, and the prompt shows only when the stored value is 0.
-				// For example, 5 becomes 0 and prompts, while 3 is saved unchanged and does not
-				// prompt.
+				// Each return home counts one; the counter wraps at 5, and the prompt shows when it
+				// wraps to 0. For example, 4 becomes 5, then 0, and prompts, while 2 becomes 3 and
+				// does not prompt.
+				rateCounter++;
 				if (rateCounter >= 5) {
 					rateCounter = 0;
 				}

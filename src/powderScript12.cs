@@ -10,14 +10,12 @@ public class powderScript12 : MonoBehaviour
 	private const float ANIM_TIME = 0.3f;
 	private Vector3 startPosition;
 	private Vector3 lastPosition;
-	/// <summary>
-	/// currTime is never reset, so a drop shown again is already at the end of its fall.
-	/// </summary>
 	private float currTime = 0;
 	
 	void OnEnable() {
 		//disable the drop when the animation is over
 		StartCoroutine(disableObjectWithDelay(ANIM_TIME));
+		currTime = 0;
 		// The start point is read on enable, so the caller must place the drop before activating
 		// it.
 		startPosition = gameObject.transform.position;

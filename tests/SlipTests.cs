@@ -1,0 +1,104 @@
+// The four plain slips of issue 9, each through its script as the game runs it.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class SlipTests
+{
+	[Fact]
+	public void DrinkTimerShowsTheRealTimeWithThreeDecimals()
+	{
+		using (Session s = new Session())
+		{
+			s.StartGame(14);
+			TextMesh timer = GameObject.Find("Drink timer").GetComponent<TextMesh>();
+			List<string> shown = new List<string>();
+			for (int i = 0; i < 90 && !GameManager.end; i++)
+			{
+				s.Do("wait 0.0166");
+				shown.Add(timer.text);
+			}
+			Assert.Contains("0.050", shown);
+			Assert.All(shown, t => Assert.Matches(new Regex(@"^\d\.\d{3}$"), t));
+		}
+	}
+
+	[Fact]
+	public void PooledBulbGrowsAgainEachTimeItShows()
+	{
+		using (Session s = new Session())
+		{
+			// Seed 1 leaves the ball's straight path to the pan clear of the spices, so the round runs long.
+			s.Do("wait 4");
+			DataHandler.playerData.GameAvailability = "0000000001000000";
+			DataHandler.playerData.Win[9] = 1;
+			s.Do("seed 1\npress MainMenuScript.playPressed\nwait 0.6");
+			GameObject bulb = s.Find<GlobalScript10>().bulbs[0];
+			int showings = 0;
+			bool wasActive = bulb.activeSelf;
+			for (int i = 0; i < 300 && showings < 1; i++)
+			{
+				s.Do("wait 0.0166");
+				if (bulb.activeSelf && !wasActive) showings++;
+				wasActive = bulb.activeSelf;
+			}
+			Assert.Equal(1, showings);
+			s.Do("wait 0.0166");
+			float firstScale = bulb.transform.localScale.x;
+			Assert.InRange(firstScale, 0.3f, 0.65f);
+			s.Do("wait 0.5");
+			Assert.True(bulb.activeSelf);
+			Assert.InRange(bulb.transform.localScale.x, firstScale, 1.39f);
+		}
+	}
+
+	[Fact]
+	public void EveryPowderDropFallsFromItsPlacedPoint()
+	{
+		using (Session s = new Session())
+		{
+			s.StartGame(12);
+			GameObject drop = s.Find<GlobalScript12>().powderDropLeft;
+			List<List<float>> falls = new List<List<float>>();
+			for (int i = 0; i < 120 && falls.Count < 3; i++)
+			{
+				s.Do("tilt " + (i % 12 < 6 ? "1" : "-1"));
+				bool was = drop.activeSelf;
+				s.Do("wait 0.0166");
+				if (drop.activeSelf && !was) falls.Add(new List<float>());
+				if (drop.activeSelf) falls.Last().Add(drop.transform.position.y);
+			}
+			Assert.Equal(3, falls.Count);
+			foreach (List<float> fall in falls.Take(2))
+			{
+				Assert.InRange(fall.First(), -0.85f, -0.75f);
+				Assert.InRange(fall.Last(), -1.5f, -1.3f);
+			}
+		}
+	}
+
+	[Fact]
+	public void RatePromptComesOnEveryFifthReturnHome()
+	{
+		using (Session s = new Session())
+		{
+			s.Do("wait 4\npress MainMenuScript.stagePressed\nwait 1\npress MainMenuScript.stageClosePressed\nwait 1");
+			DataHandler.playerData.GameAvailability = "0100000000000000";
+			DataHandler.playerData.Win[1] = 1;
+			List<bool> prompted = new List<bool>();
+			for (int run = 0; run < 6; run++)
+			{
+				s.Do("press MainMenuScript.playPressed\nwait 0.6");
+				// Each round is lost by stopping the water at once, far below the band.
+				for (int round = 0; round < 3; round++) s.Do("wait 1.1\ntouch 360 640\nwait 1.6");
+				Assert.Equal(1, Host.scene);
+				prompted.Add(s.Find<MainMenuScript>().rateCamera.enabled);
+				if (prompted.Last()) s.Do("press MainMenuScript.rateLaterPressed");
+			}
+			Assert.Equal(new[] { false, false, false, false, true, false }, prompted);
+			s.Do("press MainMenuScript.playPressed\nwait 0.6");
+		}
+	}
+}
