@@ -40,10 +40,11 @@ public class Session : IDisposable
 		resetStatics();
 		Directory.CreateDirectory(folder);
 		if (prepare != null) prepare(folder);
+		UnityEngine.Random.InitState(seed);
 		Game.Start(folder);
 	}
 
-	public int lines;
+	public static int seed = int.Parse(Environment.GetEnvironmentVariable("TEST_SEED") ?? "1");
 
 	/// <summary>Runs the commands, one a line, and returns what the game printed meanwhile.</summary>
 	public string Do(string commands)
