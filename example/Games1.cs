@@ -168,7 +168,7 @@ public static partial class Scenes
 		detector.AddComponent<BlendDetectorScript5>();
 		game.suckZone = make("Suction", 0, 2.5f, blender.transform);
 		box(game.suckZone, 3, 3, true);
-		game.suckZone.AddComponent<PointEffector2D>().forceMagnitude = -150;
+		game.suckZone.AddComponent<PointEffector2D>().forceMagnitude = -20;
 		game.suckZone.SetActive(false);
 		game.suckSafeZone = make("Suction stop", 0, 0.5f, blender.transform);
 		box(game.suckSafeZone, 2, 1, true);
