@@ -35,9 +35,11 @@ public class Session : IDisposable
 				}
 	}
 
-	public Session(Action<string> prepare = null)
+	/// <summary>A new start; with again, the start of a player who played in that data folder before.</summary>
+	public Session(Action<string> prepare = null, string again = null)
 	{
 		resetStatics();
+		folder = again ?? folder;
 		Directory.CreateDirectory(folder);
 		if (prepare != null) prepare(folder);
 		UnityEngine.Random.InitState(seed);

@@ -75,7 +75,10 @@ namespace UnityEngine.Purchasing
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
 			StandInStore store = new StandInStore { listener = listener };
-			store.products = new ProductCollection { all = builder.products.Select(d => new Product { definition = d }).ToArray() };
+			store.products = new ProductCollection
+			{
+				all = builder.products.Select(d => new Product { definition = d, metadata = new ProductMetadata { localizedPriceString = StandInStore.price } }).ToArray()
+			};
 			listener.OnInitialized(store, store);
 		}
 	}
@@ -94,7 +97,6 @@ namespace UnityEngine.Purchasing
 			Debug.Log("store: purchase of " + productId + (approvePurchases ? " approved" : " not paid"));
 			if (product != null && approvePurchases)
 			{
-				product.metadata.localizedPriceString = price;
 				listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
 			}
 			else
