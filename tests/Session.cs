@@ -31,6 +31,9 @@ public class Session : IDisposable
 					// Collections that started empty are the game's own state: they start empty again.
 					if ((v is IList && !(v is Array) || v is IDictionary || v is IEnumerable && v.GetType().Name.StartsWith("HashSet")) && !((IEnumerable)v).GetEnumerator().MoveNext())
 						v = Activator.CreateInstance(v.GetType());
+					// So do the stand-ins' own state holders.
+					else if (v != null && v.GetType().IsClass && a == v.GetType().Assembly && v.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+						v = Activator.CreateInstance(v.GetType(), true);
 					f.SetValue(null, v);
 				}
 	}

@@ -111,7 +111,7 @@ namespace UnityEngine
 		public bool IsName(string name) { return state == name; }
 	}
 
-	/// <summary>Triggers and bools share one parameter table; the state is the one the host or Play set.</summary>
+	/// <summary>Triggers and bools share one parameter table; the state is the one the host set.</summary>
 	public class Animator : Behaviour
 	{
 		public Dictionary<string, bool> parameters = new Dictionary<string, bool>();
@@ -119,7 +119,6 @@ namespace UnityEngine
 		public void SetTrigger(string name) { parameters[name] = true; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public bool GetBool(string name) { bool v; return parameters.TryGetValue(name, out v) && v; }
-		public void Play(string stateName) { state = stateName; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { state = state }; }
 	}
 

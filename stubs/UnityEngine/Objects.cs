@@ -158,7 +158,6 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(IEnumerator routine) { Host.coroutines.RemoveAll(c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Host.coroutines.Remove(routine); }
 	}
 
 	public class Coroutine
@@ -207,7 +206,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
@@ -217,7 +215,6 @@ namespace UnityEngine
 			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 position
 		{

@@ -11,7 +11,6 @@ namespace UnityEngine.UI
 	public class Image : Behaviour
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
 		/// <summary>Sizes the image's rect to its sprite's own pixel size.</summary>
 		public void SetNativeSize() { if (sprite != null && transform is RectTransform) ((RectTransform)transform).sizeDelta = sprite.size * 100; }
 	}
