@@ -228,6 +228,7 @@ public static partial class Scenes
 		game.halfBeverage = drinks.Select(d => new Sprite(d + " (half)")).ToArray();
 		game.fullBeverage = drinks.Select(d => new Sprite(d + " (full)")).ToArray();
 		finish("dispenser", 4);
+		GameObject.Find("Tutorial14").GetComponent<TutorialScript14>().timer.text = "1.200";
 	}
 
 	static void game15()
