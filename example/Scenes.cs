@@ -41,13 +41,25 @@ public static partial class Scenes
 	static void finish(params object[] lengths)
 	{
 		foreach (MonoBehaviour b in Host.allObjects.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList()) fill(b, lengths);
-		// The tutorial's texts are on its panel, which is closed (zero width) until the tutorial shows.
+		// The tutorial's texts are on its panel, closed (zero width) and drawn by its camera.
 		TutorialScript tutorial = Host.allObjects.Select(o => o.GetComponent<TutorialScript>()).FirstOrDefault(t => t != null);
 		if (tutorial == null) return;
 		tutorial.tutorialTransform.localScale = new Vector3(0, 1, 1);
-		MonoBehaviour lines = GameObject.Find("Tutorial" + GameManager.currentGameId).GetComponents<MonoBehaviour>()[0];
-		foreach (FieldInfo f in lines.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => typeof(Component).IsAssignableFrom(f.FieldType)))
-			((Component)f.GetValue(lines)).transform.parent = tutorial.tutorialTransform;
+		drawnBy(tutorial.camera, GameObject.Find("Tutorial" + GameManager.currentGameId).GetComponents<MonoBehaviour>()[0]);
+	}
+
+	/// <summary>Puts the texts, images and objects of the given fields (all of the script's when none are named) on the canvas that camera draws.</summary>
+	static void drawnBy(Camera camera, MonoBehaviour script, params string[] fields)
+	{
+		foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => fields.Length == 0 || fields.Contains(f.Name)))
+		{
+			object value = f.GetValue(script);
+			foreach (object item in value is Array ? (Array)value : new[] { value })
+			{
+				Transform t = item is GameObject ? ((GameObject)item).transform : item is Text || item is Image ? ((Component)item).transform : null;
+				if (t != null && t.parent == null) t.parent = camera.transform;
+			}
+		}
 	}
 
 	/// <summary>Fills the script's empty script fields with the scene's own instance of that script and its empty engine fields with blank objects; arrays get the lengths given as name, length pairs.</summary>
@@ -130,9 +142,14 @@ public static partial class Scenes
 		menu.popupScript = popup;
 		fill(menu, "soundEffectClip", 4, "languageFlag", 12, "shopPriceText", 4, "upgradePriceText", 16);
 		menu.mainCamera.enabled = true;
-		// The language and shop boxes are closed (zero size) until opened, with their labels on them.
+		// The language and shop boxes are closed (zero size) until opened. Each screen's texts are on the canvas its camera draws.
 		menu.languageBoxRect.localScale = menu.shopBoxRect.localScale = Vector3.zero;
-		foreach (Text label in menu.shopPriceText) label.transform.parent = menu.shopBoxRect;
+		drawnBy(menu.shopBoxCamera, menu, "shopText", "shopPriceText");
+		drawnBy(menu.upgradeCamera, menu, "upgradePriceText");
+		drawnBy(menu.upgradePopUpCamera, menu, "upgradeTitleText", "upgradeDescText", "upgradeGameTitleText");
+		drawnBy(menu.rateCamera, menu, "rateTitleText", "rateDescText", "rateYesText", "rateNoText", "rateLaterText");
+		drawnBy(menu.restorePurchaseCamera, menu, "restoreLoadingText");
+		drawnBy(menu.mainCamera, menu);
 		foreach (Text label in menu.shopPriceText.Concat(menu.upgradePriceText)) label.text = "Buy";
 
 		// The stage items are the children of the scrolling list, in stage order.
@@ -154,5 +171,18 @@ public static partial class Scenes
 		popup.upgradePopUpCamera = menu.upgradePopUpCamera;
 		fill(popup, "upgradeIcons", 48, "starObj", 3);
 		foreach (GameObject star in popup.starObj) star.SetActive(false);
+		drawnBy(menu.stageCamera, stage);
+		for (int i = 0; i < 4; i++)
+		{
+			stage.stageOwnedText[i].transform.parent = stage.stageOwned[i].transform;
+			stage.stageFreeText[i].transform.parent = stage.stageFree[i].transform;
+		}
+		drawnBy(menu.upgradeCamera, upgrade);
+		for (int i = 0; i < 16; i++)
+		{
+			upgrade.ownedText[i].transform.parent = upgrade.ownedLabel[i].transform;
+			menu.upgradePriceText[i].transform.parent = upgrade.buyBtn[i].transform;
+		}
+		drawnBy(menu.upgradePopUpCamera, popup);
 	}
 }

@@ -1,4 +1,4 @@
-// The host's "show": the run's state, the player's data, the texts on screen and the active objects
+// The host's "show": the run's state, the player's data, the texts on screen (on canvases whose camera is on) and the active objects
 // with a sprite or collider at their screen positions (pixels, origin at the bottom left, as touch takes them).
 using System;
 using System.Globalization;
@@ -16,6 +16,17 @@ public static class Show
 
 	static string f(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
 
+	/// <summary>False when a camera above the object in the hierarchy is switched off: its canvas is not drawn.</summary>
+	static bool drawn(GameObject o)
+	{
+		for (Transform t = o.transform; t != null; t = t.parent)
+		{
+			Camera c = t.GetComponent<Camera>();
+			if (c != null && !c.enabled) return false;
+		}
+		return true;
+	}
+
 	public static string state()
 	{
 		StringBuilder s = new StringBuilder();
@@ -28,7 +39,7 @@ public static class Show
 			s.AppendLine("player: best " + p.Highscore + ", chef hats " + p.Chefhat + ", games owned " + p.GameAvailability + ", upgrades " + p.GameUpgrade
 				+ ", wins " + string.Join(" ", p.Win) + ", losses " + string.Join(" ", p.Lose) + ", xp " + string.Join(" ", p.Xp));
 		}
-		foreach (GameObject o in Host.allObjects.Where(o => o.activeInHierarchy && o.transform.lossyScale.x != 0 && o.transform.lossyScale.y != 0))
+		foreach (GameObject o in Host.allObjects.Where(o => o.activeInHierarchy && o.transform.lossyScale.x != 0 && o.transform.lossyScale.y != 0 && drawn(o)))
 		{
 			foreach (Text t in o.GetComponents<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)))
 			{
