@@ -116,9 +116,16 @@ public static class Game
 		string[] parts = target.Split('.');
 		MonoBehaviour script = Host.allObjects.OrderBy(o => o.activeInHierarchy ? 0 : 1)
 			.SelectMany(o => o.GetComponents<MonoBehaviour>()).FirstOrDefault(b => b.GetType().Name == parts[0]);
-		if (script == null || parts.Length != 2)
+		System.Reflection.MethodInfo method = script == null || parts.Length != 2 ? null : script.GetType().GetMethod(parts[1],
+			System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+		if (method == null)
 		{
 			Console.WriteLine("nothing to press: " + target);
+			return;
+		}
+		if (argument == null && method.GetParameters().Any(p => !p.HasDefaultValue))
+		{
+			Console.WriteLine(target + " needs a value");
 			return;
 		}
 		script.gameObject.SendMessage(parts[1], argument);

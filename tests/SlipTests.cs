@@ -101,4 +101,22 @@ public class SlipTests
 			s.Do("press MainMenuScript.playPressed\nwait 0.6");
 		}
 	}
+
+	[Fact]
+	public void RateYesOpensTheStoreAndThePromptNeverComesBack()
+	{
+		using (Session s = new Session(folder => System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "PlayerPrefs.txt"), "RateCondition\t1\nRateCounter\t4\n")))
+		{
+			s.Do("wait 4");
+			DataHandler.playerData.GameAvailability = "0100000000000000";
+			DataHandler.playerData.Win[1] = 1;
+			for (int run = 0; run < 6; run++)
+			{
+				s.Do("press MainMenuScript.playPressed\nwait 0.6");
+				for (int round = 0; round < 3; round++) s.Do("wait 1.1\ntouch 360 640\nwait 1.6");
+				Assert.Equal(run == 0, s.Find<MainMenuScript>().rateCamera.enabled);
+				if (run == 0) Assert.Contains("open URL: http://market.android.com/details?id=", s.Do("press MainMenuScript.rateYesPressed"));
+			}
+		}
+	}
 }
