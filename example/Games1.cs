@@ -45,19 +45,6 @@ public static partial class Scenes
 		make("Tutorial" + id).AddComponent(System.Type.GetType("TutorialScript" + id + ", Assembly-CSharp"));
 	}
 
-	static Scenes()
-	{
-		games[1] = game1;
-		games[2] = game2;
-		games[3] = game3;
-		games[4] = game4;
-		games[5] = game5;
-		games[6] = game6;
-		games[7] = game7;
-		games[8] = game8;
-		addGames2();
-	}
-
 	static void game1()
 	{
 		common(1);

@@ -4,18 +4,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	static void addGames2()
-	{
-		games[9] = game9;
-		games[10] = game10;
-		games[11] = game11;
-		games[12] = game12;
-		games[13] = game13;
-		games[14] = game14;
-		games[15] = game15;
-		games[16] = game16;
-	}
-
 	/// <summary>A prefab: a template with a sprite, a collider, an optional body and a script, kept out of the scene.</summary>
 	static GameObject prefab<T>(string name, float width, float height, bool trigger, bool withBody) where T : MonoBehaviour
 	{

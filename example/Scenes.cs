@@ -9,15 +9,14 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-	static Dictionary<int, Action> games = new Dictionary<int, Action>();
-
+	/// <summary>Scene 0 is loading, 1 the menu and 1 + N game N, built by its method gameN.</summary>
 	public static bool build(int index)
 	{
 		if (index == 0) { loading(); return true; }
 		if (index == 1) { menu(); return true; }
-		Action game;
-		if (!games.TryGetValue(index - 1, out game)) return false;
-		game();
+		MethodInfo game = typeof(Scenes).GetMethod("game" + (index - 1), BindingFlags.Static | BindingFlags.NonPublic);
+		if (game == null) return false;
+		game.Invoke(null, null);
 		return true;
 	}
 
