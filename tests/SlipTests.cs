@@ -79,26 +79,30 @@ public class SlipTests
 		}
 	}
 
+	/// <summary>Plays a run of game 2 to its end by stopping the water at once, far below the band; true when the menu then prompts to rate.</summary>
+	static bool loseARunAndGoHome(Session s)
+	{
+		DataHandler.playerData.GameAvailability = "0100000000000000";
+		DataHandler.playerData.Win[1] = 1;
+		s.Do("press MainMenuScript.playPressed\nwait 0.6");
+		for (int round = 0; round < 3; round++) s.Do("wait 1.1\ntouch 360 640\nwait 1.6");
+		Assert.Equal(1, Host.scene);
+		return s.Find<MainMenuScript>().rateCamera.enabled;
+	}
+
 	[Fact]
 	public void RatePromptComesOnEveryFifthReturnHome()
 	{
 		using (Session s = new Session())
 		{
 			s.Do("wait 4\npress MainMenuScript.stagePressed\nwait 1\npress MainMenuScript.stageClosePressed\nwait 1");
-			DataHandler.playerData.GameAvailability = "0100000000000000";
-			DataHandler.playerData.Win[1] = 1;
 			List<bool> prompted = new List<bool>();
 			for (int run = 0; run < 6; run++)
 			{
-				s.Do("press MainMenuScript.playPressed\nwait 0.6");
-				// Each round is lost by stopping the water at once, far below the band.
-				for (int round = 0; round < 3; round++) s.Do("wait 1.1\ntouch 360 640\nwait 1.6");
-				Assert.Equal(1, Host.scene);
-				prompted.Add(s.Find<MainMenuScript>().rateCamera.enabled);
+				prompted.Add(loseARunAndGoHome(s));
 				if (prompted.Last()) s.Do("press MainMenuScript.rateLaterPressed");
 			}
 			Assert.Equal(new[] { false, false, false, false, true, false }, prompted);
-			s.Do("press MainMenuScript.playPressed\nwait 0.6");
 		}
 	}
 
@@ -108,13 +112,9 @@ public class SlipTests
 		using (Session s = new Session(folder => System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "PlayerPrefs.txt"), "RateCondition\t1\nRateCounter\t4\n")))
 		{
 			s.Do("wait 4");
-			DataHandler.playerData.GameAvailability = "0100000000000000";
-			DataHandler.playerData.Win[1] = 1;
 			for (int run = 0; run < 6; run++)
 			{
-				s.Do("press MainMenuScript.playPressed\nwait 0.6");
-				for (int round = 0; round < 3; round++) s.Do("wait 1.1\ntouch 360 640\nwait 1.6");
-				Assert.Equal(run == 0, s.Find<MainMenuScript>().rateCamera.enabled);
+				Assert.Equal(run == 0, loseARunAndGoHome(s));
 				if (run == 0) Assert.Contains("open URL: http://market.android.com/details?id=", s.Do("press MainMenuScript.rateYesPressed"));
 			}
 		}
