@@ -375,6 +375,7 @@ public class MainMenuScript : MonoBehaviour
 	
 	public void stageClosePressed() {
 		StartCoroutine(hideStageBox());
+		chefHatValueText.text = "" + DataHandler.playerData.Chefhat;
 		canExit = true;
 	}
 	

@@ -111,9 +111,12 @@ public class PlayerScript10 : MonoBehaviour {
 				if (!roll){
 					roll = true;
 					
-					rigidBody.AddForce(new Vector2(0,-speed / Time.deltaTime));
-					
 					StartCoroutine(rollBall());
+				}
+				
+				// The push is given again after a pause, which stops the ball.
+				if (rigidBody.velocity.y == 0 && !alreadyFail && !alreadyInPan){
+					rigidBody.AddForce(new Vector2(0,-speed / Time.deltaTime));
 				}
 				
 				if (!alreadyFail && !alreadyInPan){

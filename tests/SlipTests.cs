@@ -1,4 +1,4 @@
-// The four plain slips of issue 9, each through its script as the game runs it.
+// The plain slips of issues 9 and 12, each through its script as the game runs it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -51,6 +51,18 @@ public class SlipTests
 			s.Do("wait 0.5");
 			Assert.True(bulb.activeSelf);
 			Assert.InRange(bulb.transform.localScale.x, firstScale, 1.39f);
+		}
+	}
+
+	[Fact]
+	public void BallRollsOnAfterAPauseAndTheRoundIsWon()
+	{
+		using (Session s = new Session())
+		{
+			s.StartGame(10);
+			s.Do("wait 0.3\npress GlobalScript10.questionBtnPressed\nwait 0.5\npress GlobalScript10.questionBtnPressed");
+			Play.Win(s);
+			Assert.Equal(1, GameManager.playerScore);
 		}
 	}
 

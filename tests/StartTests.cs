@@ -116,6 +116,7 @@ public class StartTests
 			Assert.Equal(100, DataHandler.playerData.Chefhat);
 			s.Do("press MainMenuScript.stageClosePressed\nwait 1");
 			Assert.False(s.Find<MainMenuScript>().stageCamera.enabled);
+			Assert.Equal("100", s.Find<MainMenuScript>().chefHatValueText.text);
 		}
 	}
 
