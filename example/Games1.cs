@@ -37,7 +37,9 @@ public static partial class Scenes
 	static void common(int id)
 	{
 		mainCamera();
-		make("TopBar").AddComponent<TopBarScript>();
+		// The pause text is on the pause panel, shown and hidden with it.
+		TopBarScript bar = fill(make("TopBar").AddComponent<TopBarScript>());
+		bar.pauseText.transform.parent = bar.pausePanel.transform;
 		make("Background").AddComponent<BackgroundScript>();
 		make("Conveti").AddComponent<ConvetiScript>();
 		make("Result").AddComponent<ResultScript>();
@@ -258,5 +260,9 @@ public static partial class Scenes
 		game.hintTextScript = game.hint.AddComponent<HintTextScript8>();
 		game.hint.SetActive(false);
 		finish("bottleUpgrades", 4, "insufficients", 4, "sufficients", 4, "overflows", 4);
+		// The papers' and the hint's texts are on them, shown and hidden with them.
+		game.targetText.transform.parent = game.targetValue.transform.parent = game.target.transform;
+		game.doneText.transform.parent = game.doneValue.transform.parent = game.done.transform;
+		game.hintText.transform.parent = game.hint.transform;
 	}
 }

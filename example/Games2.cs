@@ -82,11 +82,12 @@ public static partial class Scenes
 	{
 		common(11);
 		GlobalScript11 game = make("GlobalScript").AddComponent<GlobalScript11>();
-		string[] names = { "Plate", "Cup", "Small Plate", "Bowl" };
-		string[] tags = { "Plate", "Cup", "Plate", "Bowl" };
-		Vector2[] sizes = { new Vector2(2, 0.3f), new Vector2(1, 1), new Vector2(1.5f, 0.25f), new Vector2(1.6f, 0.7f) };
-		game.chinasPrefab = new GameObject[4];
-		for (int i = 0; i < 4; i++)
+		// As GlobalScript11 reads them: plates at 0 to 2 (the bottom), the bowl at 3, a cup at 4 and last the cup that goes on top.
+		string[] names = { "Plate", "Small Plate", "Side Plate", "Bowl", "Cup", "Small Cup" };
+		string[] tags = { "Plate", "Plate", "Plate", "Bowl", "Cup", "Cup" };
+		Vector2[] sizes = { new Vector2(2, 0.3f), new Vector2(1.5f, 0.25f), new Vector2(1.8f, 0.25f), new Vector2(1.6f, 0.7f), new Vector2(1, 1), new Vector2(0.8f, 0.8f) };
+		game.chinasPrefab = new GameObject[6];
+		for (int i = 0; i < 6; i++)
 		{
 			GameObject china = game.chinasPrefab[i] = sprite(names[i], 0, 0, sizes[i].x, sizes[i].y);
 			china.tag = tags[i];
@@ -109,7 +110,7 @@ public static partial class Scenes
 			game.cling[i].AddComponent<ClingScript11>().animation = game.cling[i].GetComponent<Animation>();
 			game.cling[i].SetActive(false);
 		}
-		finish("chinaUpgrades", 4);
+		finish("chinaUpgrades", 6);
 	}
 
 	static void game12()
@@ -228,7 +229,8 @@ public static partial class Scenes
 		GameObject handle = sprite("Handle", 0, 1.2f, 0.8f, 0.8f, wheel.transform);
 		game.handleSprite = handle.GetComponent<SpriteRenderer>();
 		handle.AddComponent<HandleScript15>().collider = box(handle, 0.8f, 0.8f);
-		game.shaverSprite = sprite("Shaver", 0, 3.5f, 2, 1).GetComponent<SpriteRenderer>();
+		// The shaver sits in a holder: level 3 shifts it a little inside it.
+		game.shaverSprite = sprite("Shaver", 0, 0, 2, 1, make("Shaver holder", 0, 3.5f).transform).GetComponent<SpriteRenderer>();
 		game.shaverTransform = game.shaverSprite.transform;
 		game.stickSprite = sprite("Stick", 0, 4.5f, 0.3f, 1.5f).GetComponent<SpriteRenderer>();
 		game.stickTransform = game.stickSprite.transform;
