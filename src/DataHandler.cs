@@ -73,15 +73,15 @@ public class DataHandler : MonoBehaviour
                 
 				if (internalExists && externalExists) {
 					BinaryFormatter bf = new BinaryFormatter();
-					FileStream file = File.Open(internalPath + "/" + fileName, FileMode.Open);
+					PlayerData internalData;
+					using (FileStream file = File.Open(internalPath + "/" + fileName, FileMode.Open)) {
+						internalData = (PlayerData)bf.Deserialize(file);
+					}
 					
-					PlayerData internalData = (PlayerData)bf.Deserialize(file);
-					file.Close();
-					
-					file = File.Open(externalPath + "/" + fileName, FileMode.Open);
-					
-					PlayerData externalData = (PlayerData)bf.Deserialize(file);
-					file.Close();
+					PlayerData externalData;
+					using (FileStream file = File.Open(externalPath + "/" + fileName, FileMode.Open)) {
+						externalData = (PlayerData)bf.Deserialize(file);
+					}
 					
 					playerData = new PlayerData();
 					
@@ -235,9 +235,9 @@ public class DataHandler : MonoBehaviour
 					});
 					
 					BinaryFormatter bf = new BinaryFormatter();
-					FileStream file = File.Open(externalPath + "/" + fileName, FileMode.Open);
-					playerData = (PlayerData)bf.Deserialize(file);
-					file.Close();
+					using (FileStream file = File.Open(externalPath + "/" + fileName, FileMode.Open)) {
+						playerData = (PlayerData)bf.Deserialize(file);
+					}
 					save();
 					
 				} else if (internalExists) {
@@ -248,9 +248,9 @@ public class DataHandler : MonoBehaviour
 					
 					BinaryFormatter bf = new BinaryFormatter();
 					
-					FileStream file = File.Open(internalPath + "/" + fileName, FileMode.Open);
-					playerData = (PlayerData)bf.Deserialize(file);
-					file.Close();
+					using (FileStream file = File.Open(internalPath + "/" + fileName, FileMode.Open)) {
+						playerData = (PlayerData)bf.Deserialize(file);
+					}
 					
 				} else {
 					AnalyticsManager.instance.reportEvent("New User",
@@ -266,14 +266,18 @@ public class DataHandler : MonoBehaviour
 				PlayerPrefs.Save();
 			} else if (File.Exists(internalPath + "/" + fileName)) {
 				BinaryFormatter bf = new BinaryFormatter();
-				FileStream file = File.Open(internalPath + "/" + fileName, FileMode.Open);
-				playerData = (PlayerData)bf.Deserialize(file);
-				file.Close();
+				using (FileStream file = File.Open(internalPath + "/" + fileName, FileMode.Open)) {
+					playerData = (PlayerData)bf.Deserialize(file);
+				}
 			} else {
 				initPlayerData();
 				save();
 			}
 		} catch (System.Exception) {
+			// A save that cannot be read is kept beside the fresh one instead of being overwritten.
+			if (File.Exists(internalPath + "/" + fileName)) {
+				File.Copy(internalPath + "/" + fileName, internalPath + "/" + fileName + ".bak", true);
+			}
 			initPlayerData();
 			save();
 		}

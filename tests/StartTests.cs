@@ -64,6 +64,19 @@ public class StartTests
 	}
 
 	[Fact]
+	public void DamagedSaveIsKeptAsideAndTheGameStartsAfresh()
+	{
+		byte[] damaged = { 0, 1, 2, 3, 4, 5, 6, 7 };
+		using (Session s = new Session(folder => { Directory.CreateDirectory(Path.Combine(folder, "internal")); File.WriteAllBytes(Path.Combine(folder, "internal", "PlayerData.dat"), damaged); }))
+		{
+			s.Do("wait 4");
+			Assert.Equal(0, DataHandler.playerData.Chefhat);
+			Assert.NotEqual(damaged, File.ReadAllBytes(Path.Combine(s.folder, "internal", "PlayerData.dat")));
+			Assert.Equal(damaged, File.ReadAllBytes(Path.Combine(s.folder, "internal", "PlayerData.dat.bak")));
+		}
+	}
+
+	[Fact]
 	public void SoundSettingsLanguageBoxAndQuitOnEscape()
 	{
 		using (Session s = new Session())
