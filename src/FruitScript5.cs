@@ -34,8 +34,9 @@ public class FruitScript5 : MonoBehaviour
                     rigid.velocity = tempVelocity;
                     //reset
                     tempVelocity = Vector2.zero;
-                    rigid.gravityScale = 1;
                 }
+                // Also after a pause while the fruit still hung, when no velocity was saved.
+                rigid.gravityScale = 1;
             
             if (Input.touchCount > 0 )
             {                

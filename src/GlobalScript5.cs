@@ -148,7 +148,8 @@ public class GlobalScript5 : MonoBehaviour {
                 }
             }
 
-			if (lerpValue >= lerpMax)
+			// The ends are checked only while the blender moves, so it turns once per end.
+			if (goLerp && lerpValue >= lerpMax)
             {
                 lerpValue = lerpMax;
                 blenderDir *= -1;
@@ -165,7 +166,7 @@ public class GlobalScript5 : MonoBehaviour {
                 }
 
             }
-            else if (lerpValue <= 0)
+            else if (goLerp && lerpValue <= 0)
             {
                 lerpValue = 0;
                 blenderDir *= -1;

@@ -126,9 +126,9 @@ public class GlobalScript6 : MonoBehaviour
         {
             if (Input.touchCount > 0)
             {
-                // The anchor follows the finger until a drag begins. Stationary only re-anchors
-                // before the first touch is registered.
-                if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(0).phase == TouchPhase.Moved || (Input.GetTouch(0).phase == TouchPhase.Stationary && !touched))
+                // The anchor is set where the finger lands; Moved and Stationary only set it
+                // before the touch is registered.
+                if (Input.GetTouch(0).phase == TouchPhase.Began || ((Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(0).phase == TouchPhase.Stationary) && !touched))
                 {
                     Vector3 wp = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
                     Vector2 touchPos = new Vector2(wp.x, wp.y);
@@ -144,19 +144,19 @@ public class GlobalScript6 : MonoBehaviour
                         lastPos = new Vector2(currentPos.x, currentPos.y);
                         currentPos = new Vector2(touchPos.x, touchPos.y);
 
-                        // After a grate, the anchor trails a leftward move. Before one, it trails
-                        // a rightward move. This way only a 0.1 unit reversal from the latest
-                        // extreme counts, not the total drag distance.
+                        // After a grate, the anchor trails a rightward move, 0.1 left of the last
+                        // point. Before one, it trails a leftward move, 0.1 right of it. This way a
+                        // stroke counts once it turns and passes the anchor by 0.1, at any speed.
                         if (grated)
                         {
-                            if (lastPos.x > currentPos.x)
+                            if (lastPos.x < currentPos.x)
                             {
                                 anchorPos = new Vector2(lastPos.x - 0.1f, anchorPos.y);
                             }
                         }
                         else
                         {
-                            if (lastPos.x < currentPos.x)
+                            if (lastPos.x > currentPos.x)
                             {
                                 anchorPos = new Vector2(lastPos.x + 0.1f, anchorPos.y);
                             }

@@ -8,7 +8,7 @@ public class IngredientsScript4 : MonoBehaviour {
 	public Rigidbody2D rigid;
     public GlobalScript4 globalScript;
     private Vector2 startPos, endPos;
-    private bool touched;
+    private bool touched, flicked;
 	
 	// Use this for initialization
 	void Start ()
@@ -88,9 +88,13 @@ public class IngredientsScript4 : MonoBehaviour {
                         {
                             globalScript.swipeSound.Play();
                         }
-                        // A flicked food counts as resolved whichever kind it is; flicking correct
-                        // food also fails the round.
-                        globalScript.complete--;
+                        // A flicked food counts as resolved once, whichever kind it is and however
+                        // often it is flicked; flicking correct food also fails the round.
+                        if (!flicked)
+                        {
+                            globalScript.complete--;
+                        }
+                        flicked = true;
                         if (gameObject.CompareTag("CorrectFood"))
                         {
                             globalScript.fail = true;

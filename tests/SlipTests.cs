@@ -1,4 +1,4 @@
-// The plain slips of issues 9 and 12, each through its script as the game runs it.
+// The plain slips of issues 9, 12 and 17, each through its script as the game runs it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -88,6 +88,63 @@ public class SlipTests
 				Assert.InRange(fall.First(), -0.85f, -0.75f);
 				Assert.InRange(fall.Last(), -1.5f, -1.3f);
 			}
+		}
+	}
+
+	[Fact]
+	public void WrongFoodFlickedTwiceCountsOnce()
+	{
+		using (Session s = new Session())
+		{
+			s.StartGame(4);
+			GameObject wrong = null;
+			for (int i = 0; i < 200 && wrong == null; i++)
+			{
+				s.Do("wait 0.05");
+				wrong = Host.allObjects.FirstOrDefault(o => o.activeInHierarchy && o.tag == "WrongFood" && o.transform.position.y < 3);
+			}
+			Vector2 at = s.Screen(wrong);
+			s.Do(Session.Touch(at, at + new Vector2(150, 0)));
+			// Caught again where it flies in the next frame.
+			at = s.Screen(wrong) + new Vector2(wrong.GetComponent<Rigidbody2D>().velocity.x * 100 / 60f, 0);
+			s.Do(Session.Touch(at, at + new Vector2(300, 0)));
+			Assert.True(wrong.GetComponent<Rigidbody2D>().velocity.x > 40);
+			Assert.Equal(2, s.Find<GlobalScript4>().complete);
+		}
+	}
+
+	[Fact]
+	public void FruitSwipedAfterAPauseFallsWithGravity()
+	{
+		using (Session s = new Session())
+		{
+			s.StartGame(5);
+			s.Do("press GlobalScript5.questionBtnPressed\nwait 0.5\npress GlobalScript5.questionBtnPressed\nwait 0.1\ntouch 360 940 360 840");
+			Rigidbody2D fruit = s.Find<FruitScript5>().rigid;
+			float speed = fruit.velocity.y;
+			Assert.True(speed < 0);
+			s.Do("wait 0.2");
+			Assert.True(fruit.velocity.y < speed - 1);
+		}
+	}
+
+	[Fact]
+	public void SteadyStrokesGrateOnceEach()
+	{
+		using (Session s = new Session())
+		{
+			s.StartGame(6);
+			Material cheese = s.Find<GlobalScript6>().cheeseSprite.material;
+			float before = cheese.GetTextureOffset("_AlphaTex").y;
+			// Three strokes right and back at 0.15 units a frame, a quick but steady hand.
+			List<string> strokes = new List<string>();
+			for (int k = 0; k < 3; k++)
+			{
+				for (int x = 200; x <= 500; x += 15) strokes.Add(x + " 600");
+				for (int x = 500; x >= 200; x -= 15) strokes.Add(x + " 600");
+			}
+			s.Do("touch " + string.Join(" ", strokes));
+			Assert.Equal(before + 3 * 0.0384f, cheese.GetTextureOffset("_AlphaTex").y, 3);
 		}
 	}
 
