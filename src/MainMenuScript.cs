@@ -84,8 +84,21 @@ public class MainMenuScript : MonoBehaviour
 	bool newStage = false;
 	bool canExit = false;
 	bool watchVideoBarShown = false;
+	int upgradeTitleFontSize, upgradeDescFontSize, upgradeGameTitleFontSize;
+	int rateTitleFontSize, rateDescFontSize, rateYesFontSize, rateNoFontSize, rateLaterFontSize;
 	
 	void Awake() {
+		// The inspector's sizes of the popup and rate box texts, which the text scale multiplies on
+		// each popup and language change, so the sizes do not compound.
+		upgradeTitleFontSize = upgradeTitleText.fontSize;
+		upgradeDescFontSize = upgradeDescText.fontSize;
+		upgradeGameTitleFontSize = upgradeGameTitleText.fontSize;
+		rateTitleFontSize = rateTitleText.fontSize;
+		rateDescFontSize = rateDescText.fontSize;
+		rateYesFontSize = rateYesText.fontSize;
+		rateNoFontSize = rateNoText.fontSize;
+		rateLaterFontSize = rateLaterText.fontSize;
+
 		// Defaults to 1, so sound is on at first launch.
 		KitchenSaga.SOUND_ON = PlayerPrefs.GetInt("PLAY_MUSIC", 1);
 		if (KitchenSaga.SOUND_ON == 1) {
@@ -401,11 +414,11 @@ public class MainMenuScript : MonoBehaviour
 		float textScale = LocalizationClass.GetTextScaleFloat();
 		
 		upgradeTitleText.text = LocalizationClass.GetTextValue("Upgrade.Popup.Title");
-		upgradeTitleText.fontSize = (int)(upgradeTitleText.fontSize * textScale);
+		upgradeTitleText.fontSize = (int)(upgradeTitleFontSize * textScale);
 		upgradeDescText.text = LocalizationClass.GetTextValue("Upgrade.Popup.Desc");
-		upgradeDescText.fontSize = (int)(upgradeDescText.fontSize * textScale);
+		upgradeDescText.fontSize = (int)(upgradeDescFontSize * textScale);
 		upgradeGameTitleText.text = LocalizationClass.GetTextValue("Game" + (gameId + 1) + ".Title");
-		upgradeGameTitleText.fontSize = (int)(upgradeGameTitleText.fontSize * textScale);
+		upgradeGameTitleText.fontSize = (int)(upgradeGameTitleFontSize * textScale);
 		upgradeScript.buyBtn[gameId].SetActive(false);
 		upgradeScript.ownedLabel[gameId].SetActive(true);
 		upgradeScript.refreshCurrentLevel();
@@ -489,15 +502,15 @@ public class MainMenuScript : MonoBehaviour
 		restoreLoadingText.fontSize = (int)(restoreLoadFontSize * textScale);
 		
 		rateTitleText.text = LocalizationClass.GetTextValue("RateBox.Title");
-		rateTitleText.fontSize = (int)(rateTitleText.fontSize * textScale);
+		rateTitleText.fontSize = (int)(rateTitleFontSize * textScale);
 		rateDescText.text = LocalizationClass.GetTextValue("RateBox.Description");
-		rateDescText.fontSize = (int)(rateDescText.fontSize * textScale);
+		rateDescText.fontSize = (int)(rateDescFontSize * textScale);
 		rateYesText.text = LocalizationClass.GetTextValue("RateBox.Button.Yes");
-		rateYesText.fontSize = (int)(rateYesText.fontSize * textScale);
+		rateYesText.fontSize = (int)(rateYesFontSize * textScale);
 		rateNoText.text = LocalizationClass.GetTextValue("RateBox.Button.No");
-		rateNoText.fontSize = (int)(rateNoText.fontSize * textScale);
+		rateNoText.fontSize = (int)(rateNoFontSize * textScale);
 		rateLaterText.text = LocalizationClass.GetTextValue("RateBox.Button.Later");
-		rateLaterText.fontSize = (int)(rateLaterText.fontSize * textScale);
+		rateLaterText.fontSize = (int)(rateLaterFontSize * textScale);
 	}
 	
 	void refreshLanguageFlag() {

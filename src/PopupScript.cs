@@ -16,6 +16,15 @@ public class PopupScript : MonoBehaviour {
     public int gameId, upgradeLevel;
     private bool initialized;
     public bool popupShowing;
+    private int ribbonFontSize, titleFontSize, descFontSize;
+
+    void Awake()
+    {
+        // The inspector's sizes, which each show scales, so repeated shows do not compound.
+        ribbonFontSize = popupRibbonText.fontSize;
+        titleFontSize = popupTitle.fontSize;
+        descFontSize = popupDesc.fontSize;
+    }
 
     public void initialize(int id, int level)
     {
@@ -36,15 +45,15 @@ public class PopupScript : MonoBehaviour {
 
             // ribbon text
             popupRibbonText.text = LocalizationClass.GetTextValue("Upgrade.Popup.Title");
-            popupRibbonText.fontSize = (int)(popupRibbonText.fontSize * scaleFloat);
+            popupRibbonText.fontSize = (int)(ribbonFontSize * scaleFloat);
 
             // title
             popupTitle.text = LocalizationClass.GetTextValue("Game" + id + ".Title");
-            popupTitle.fontSize = (int)(popupTitle.fontSize * scaleFloat);
+            popupTitle.fontSize = (int)(titleFontSize * scaleFloat);
 
             // desc
             popupDesc.text = LocalizationClass.GetTextValue("Upgrade.Popup.Desc");
-            popupDesc.fontSize = (int)(popupDesc.fontSize * scaleFloat);
+            popupDesc.fontSize = (int)(descFontSize * scaleFloat);
 
             startShowAnim();
             popupShowing = true;

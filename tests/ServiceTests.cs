@@ -56,11 +56,14 @@ public class ServiceTests
 	[Fact]
 	public void ApprovedPurchasesGiveChefHatsOrTheTopUpgradeWithItsPopup()
 	{
-		using (Session s = new Session(folder => StandInStore.price = "0,99 €"))
+		// In German, whose texts are scaled to 0.9.
+		using (Session s = new Session(folder => { StandInStore.price = "0,99 €"; File.WriteAllText(Path.Combine(folder, "PlayerPrefs.txt"), "Language\tde\n"); }))
 		{
 			StandInStore.approvePurchases = true;
 			s.Do("wait 4\npress MainMenuScript.shopPressed\nwait 1");
 			MainMenuScript menu = s.Find<MainMenuScript>();
+			PopupScript popup = s.Find<PopupScript>();
+			int titleSize = menu.upgradeTitleText.fontSize, popupTitleSize = popup.popupTitle.fontSize;
 			Assert.Equal("0,99 €", menu.shopPriceText[1].text);
 			Assert.Contains("analytics: transaction chefhat_600", s.Do("press MainMenuScript.shopItemPressed chefhat_600"));
 			Assert.Equal(600, DataHandler.playerData.Chefhat);
@@ -76,6 +79,12 @@ public class ServiceTests
 			Assert.False(upgrades.buyBtn[1].activeSelf);
 			Assert.True(upgrades.ownedLabel[1].activeSelf);
 			Assert.True(upgrades.levelStar[5].activeSelf);
+
+			// A second popup, after the first is hidden, keeps the texts' size.
+			s.Do("press MainMenuScript.hideUpgradePopUp\npress PopupScript.popupHidden\npress MainMenuScript.upgradeItemPurchase upgrade_game3");
+			Assert.Equal(LocalizationClass.GetTextValue("Game3.Title"), popup.popupTitle.text);
+			Assert.Equal((int)(titleSize * 0.9f), menu.upgradeTitleText.fontSize);
+			Assert.Equal((int)(popupTitleSize * 0.9f), popup.popupTitle.fontSize);
 		}
 	}
 }
