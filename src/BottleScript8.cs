@@ -166,7 +166,9 @@ public class BottleScript8 : MonoBehaviour
                     if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
                     {
                         touched = false;
-                        bottleDown = true;
+                        // The bottle is set down, ready for a new grab's up stroke.
+                        bottleDown = false;
+                        touchDown = false;
                         Vector3 localPos = transform.position;
                         if (upgradeLevel >= 3)
                         {

@@ -53,7 +53,7 @@ public class HandleScript15 : MonoBehaviour
 						twitch = false;
 					}
 				}
-				else if (Input.GetTouch(0).phase == TouchPhase.Ended)
+				else if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
 				{
 					wheelScript.rotateAble = false;
 				}

@@ -38,7 +38,7 @@ public class PlayerScript10 : MonoBehaviour {
 	
 	/// <summary>
 	/// Scrolls the stripe texture once per frame to fake rolling, wrapping within a 3.4 range; it
-	/// stops once fried or when the game ends.
+	/// holds while paused and stops once fried or when the game ends.
 	/// </summary>
 	private IEnumerator rollBall(){
 		while (true){
@@ -47,7 +47,7 @@ public class PlayerScript10 : MonoBehaviour {
 				ballSprite.sprite = friedSprite;
 				
 				break;
-			} else if (roll){
+			} else if (roll && !GameManager.paused && !GameManager.end){
 				ballStripeSprite.material.SetTextureOffset("_AlphaTex", new Vector2(ballStripeOffsetX, ballStripeOffsetY));
 				ballStripeOffsetY += ballStripeAdditionY;
 				if (ballStripeOffsetY > ballStripeOffsetMax){
