@@ -69,12 +69,7 @@ public class GameLossTests
 		using (Session s = new Session())
 		{
 			s.StartGame(4);
-			GameObject right = null;
-			for (int i = 0; i < 200 && right == null; i++)
-			{
-				s.Do("wait 0.05");
-				right = Host.allObjects.FirstOrDefault(o => o.activeInHierarchy && o.tag == "CorrectFood" && o.transform.position.y < 3);
-			}
+			GameObject right = Play.FallingFood(s, "CorrectFood");
 			Vector2 at = s.Screen(right);
 			s.Do(Session.Touch(at, at + new Vector2(150, 0)));
 			lost(4);

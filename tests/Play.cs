@@ -119,6 +119,18 @@ public static class Play
 		s.Do(Session.Touch(strokes.ToArray()));
 	}
 
+	/// <summary>Game 4's first food of that tag to fall below y = 3, waited for up to 10 seconds.</summary>
+	public static GameObject FallingFood(Session s, string tag)
+	{
+		GameObject food = null;
+		for (int i = 0; i < 200 && food == null; i++)
+		{
+			s.Do("wait 0.05");
+			food = Host.allObjects.FirstOrDefault(o => o.activeInHierarchy && o.tag == tag && o.transform.position.y < 3);
+		}
+		return food;
+	}
+
 	/// <summary>The burger shown on the expectation scroll, bottom first.</summary>
 	public static List<string> Wanted()
 	{

@@ -97,12 +97,7 @@ public class SlipTests
 		using (Session s = new Session())
 		{
 			s.StartGame(4);
-			GameObject wrong = null;
-			for (int i = 0; i < 200 && wrong == null; i++)
-			{
-				s.Do("wait 0.05");
-				wrong = Host.allObjects.FirstOrDefault(o => o.activeInHierarchy && o.tag == "WrongFood" && o.transform.position.y < 3);
-			}
+			GameObject wrong = Play.FallingFood(s, "WrongFood");
 			Vector2 at = s.Screen(wrong);
 			s.Do(Session.Touch(at, at + new Vector2(150, 0)));
 			// Caught again where it flies in the next frame.
