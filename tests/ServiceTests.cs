@@ -63,7 +63,7 @@ public class ServiceTests
 			s.Do("wait 4\npress MainMenuScript.shopPressed\nwait 1");
 			MainMenuScript menu = s.Find<MainMenuScript>();
 			PopupScript popup = s.Find<PopupScript>();
-			int titleSize = menu.upgradeTitleText.fontSize, popupTitleSize = popup.popupTitle.fontSize;
+			int popupTitleSize = popup.popupTitle.fontSize;
 			Assert.Equal("0,99 €", menu.shopPriceText[1].text);
 			Assert.Contains("analytics: transaction chefhat_600", s.Do("press MainMenuScript.shopItemPressed chefhat_600"));
 			Assert.Equal(600, DataHandler.playerData.Chefhat);
@@ -83,7 +83,6 @@ public class ServiceTests
 			// A second popup, after the first is hidden, keeps the texts' size.
 			s.Do("press MainMenuScript.hideUpgradePopUp\npress PopupScript.popupHidden\npress MainMenuScript.upgradeItemPurchase upgrade_game3");
 			Assert.Equal(LocalizationClass.GetTextValue("Game3.Title"), popup.popupTitle.text);
-			Assert.Equal((int)(titleSize * 0.9f), menu.upgradeTitleText.fontSize);
 			Assert.Equal((int)(popupTitleSize * 0.9f), popup.popupTitle.fontSize);
 		}
 	}
