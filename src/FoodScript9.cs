@@ -105,7 +105,7 @@ public class FoodScript9 : MonoBehaviour {
 					Vector3 transformPos = transform.position;
 					transformPos.z = 0.0f;
 					transform.position = transformPos;
-				} else if(Input.GetTouch(0).phase == TouchPhase.Ended){
+				} else if(Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled){
 					globalScript.swapFood();
 					int index = int.Parse(gameObject.name);
 					globalScript.food[index - 1].Obj.transform.position = globalScript.food[index - 1].StartPosition;

@@ -229,7 +229,7 @@ public class GlobalScript14 : MonoBehaviour
 							}
 						}
 					}
-					if (Input.GetTouch(0).phase == TouchPhase.Ended && touched)
+					if ((Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled) && touched)
 					{
 						touched = false;
 					}

@@ -221,7 +221,7 @@ public class GlobalScript6 : MonoBehaviour
                         }
                     }
                 }
-                if (Input.GetTouch(0).phase == TouchPhase.Ended)
+                if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
                 {
                     touched = false;
                     grated = false;
