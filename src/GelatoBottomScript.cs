@@ -13,8 +13,8 @@ public class GelatoBottomScript : MonoBehaviour
 
 	private void setGelatoParent()
 	{
-		parentScript = base.transform.parent.gameObject.GetComponent<GelatoScript>();
-		parentRigid = base.transform.parent.gameObject.GetComponent<Rigidbody2D>();
+		parentScript = transform.parent.gameObject.GetComponent<GelatoScript>();
+		parentRigid = transform.parent.gameObject.GetComponent<Rigidbody2D>();
 	}
 
 	private void Start()
@@ -32,8 +32,8 @@ public class GelatoBottomScript : MonoBehaviour
 		}
 		if (parentScript.moving)
 		{
-			string text = other.collider.gameObject.name.ToLower();
-			if (text.Contains("cone") || (text.Contains("gelatotopcollider") && other.gameObject.GetComponent<GelatoScript>().inCone))
+			string otherName = other.collider.gameObject.name.ToLower();
+			if (otherName.Contains("cone") || (otherName.Contains("gelatotopcollider") && other.gameObject.GetComponent<GelatoScript>().inCone))
 			{
 				parentScript.stickGelato(other.collider.gameObject);
 			}
@@ -41,18 +41,18 @@ public class GelatoBottomScript : MonoBehaviour
 			{
 				// Landing on the side of a stacked scoop knocks this one away sideways with
 				// gravity switched on, and it is not counted as a catch.
-				if (text.Contains("gelato ") || text.Contains("gelatobottomcollider"))
+				if (otherName.Contains("gelato ") || otherName.Contains("gelatobottomcollider"))
 				{
 					if (other.gameObject.GetComponent<GelatoScript>().inCone)
 					{
-						float x = ((!(base.transform.position.x > other.gameObject.transform.position.x)) ? (-1) : 1) * 6;
+						float x = (transform.position.x > other.gameObject.transform.position.x ? 1 : -1) * 6;
 						parentRigid.AddForce(new Vector2(x, -3f), ForceMode2D.Impulse);
 						parentRigid.gravityScale = 1f;
 						return;
 					}
 				}
 				// Reaching the drop area while still moving marks the game as lost.
-				if (text.Contains("droparea"))
+				if (otherName.Contains("droparea"))
 				{
 					Camera.main.GetComponent<GlobalScript16>().gameResult = -1;
 				}

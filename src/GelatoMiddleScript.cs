@@ -15,14 +15,14 @@ public class GelatoMiddleScript : MonoBehaviour
 	{
 		if (gelatoScript.moving)
 		{
-			string text = other.collider.gameObject.name.ToLower();
-			if (text.Contains("cone") || (text.Contains("gelato") && other.gameObject.GetComponent<GelatoScript>().inCone))
+			string otherName = other.collider.gameObject.name.ToLower();
+			if (otherName.Contains("cone") || (otherName.Contains("gelato") && other.gameObject.GetComponent<GelatoScript>().inCone))
 			{
-				float x = ((!(base.transform.position.x > other.gameObject.transform.position.x)) ? (-1) : 1) * 6;
+				float x = (transform.position.x > other.gameObject.transform.position.x ? 1 : -1) * 6;
 				rigid.AddForce(new Vector2(x, -3f), ForceMode2D.Impulse);
 				rigid.gravityScale = 1f;
 			}
-			else if (text.Contains("droparea"))
+			else if (otherName.Contains("droparea"))
 			{
 				Camera.main.GetComponent<GlobalScript16>().gameResult = -1;
 			}

@@ -49,7 +49,7 @@ public class GelatoScript : MonoBehaviour
 
 	public void enableGelato()
 	{
-		rigidBody.velocity = new Vector2(0f, 0f - gelatoSpeed);
+		rigidBody.velocity = new Vector2(0f, -gelatoSpeed);
 	}
 
 	/// <summary>
@@ -66,11 +66,11 @@ public class GelatoScript : MonoBehaviour
 		inCone = true;
 		disableGelato();
 		spriteRenderer.sprite = gelatoCone;
-		base.transform.parent = coneObject.transform;
-		Vector3 localPosition = base.transform.localPosition;
+		transform.parent = coneObject.transform;
+		Vector3 localPosition = transform.localPosition;
 		localPosition.x = 0f;
-		base.transform.localPosition = localPosition;
-		base.transform.localRotation = Quaternion.identity;
+		transform.localPosition = localPosition;
+		transform.localRotation = Quaternion.identity;
 		other.GetComponent<Collider2D>().enabled = false;
 		Camera.main.GetComponent<GlobalScript16>().reduceOtherGelatoSpeed();
 	}

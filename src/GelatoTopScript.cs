@@ -13,8 +13,8 @@ public class GelatoTopScript : MonoBehaviour
 
 	private void setGelatoParent()
 	{
-		parentScript = base.transform.parent.gameObject.GetComponent<GelatoScript>();
-		parentRigid = base.transform.parent.gameObject.GetComponent<Rigidbody2D>();
+		parentScript = transform.parent.gameObject.GetComponent<GelatoScript>();
+		parentRigid = transform.parent.gameObject.GetComponent<Rigidbody2D>();
 	}
 
 	private void Start()
@@ -30,14 +30,14 @@ public class GelatoTopScript : MonoBehaviour
 		}
 		if (parentScript.moving)
 		{
-			string text = other.collider.gameObject.name.ToLower();
-			if (text.Contains("cone") || (text.Contains("gelato") && other.gameObject.GetComponent<GelatoScript>().inCone))
+			string otherName = other.collider.gameObject.name.ToLower();
+			if (otherName.Contains("cone") || (otherName.Contains("gelato") && other.gameObject.GetComponent<GelatoScript>().inCone))
 			{
-				float x = ((!(base.transform.position.x > other.gameObject.transform.position.x)) ? (-1) : 1) * 6;
+				float x = (transform.position.x > other.gameObject.transform.position.x ? 1 : -1) * 6;
 				parentRigid.AddForce(new Vector2(x, -3f), ForceMode2D.Impulse);
 				parentRigid.gravityScale = 1f;
 			}
-			else if (text.Contains("droparea"))
+			else if (otherName.Contains("droparea"))
 			{
 				Camera.main.GetComponent<GlobalScript16>().gameResult = -1;
 			}

@@ -163,9 +163,9 @@ public class GlobalScript16 : MonoBehaviour
 							gelatoScripts[i].enableGelato();
 
 							// set gelato to be inside the screen
-							var tempX = gelatos[i].transform.position;
-							tempX.x = Mathf.Clamp(tempX.x, -3.75f, 3.75f);
-							gelatos[i].transform.position = tempX;
+							var position = gelatos[i].transform.position;
+							position.x = Mathf.Clamp(position.x, -3.75f, 3.75f);
+							gelatos[i].transform.position = position;
 						}
 					}
 
