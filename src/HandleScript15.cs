@@ -45,9 +45,9 @@ public class HandleScript15 : MonoBehaviour
 				// finger stays on the handle.
 				if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(0).phase == TouchPhase.Stationary)
 				{
-					Vector3 vector = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-					Vector2 vector2 = new Vector2(vector.x, vector.y);
-					if (collider == Physics2D.OverlapPoint(vector2))
+					Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+					Vector2 touchPos = new Vector2(worldPos.x, worldPos.y);
+					if (collider == Physics2D.OverlapPoint(touchPos))
 					{
 						wheelScript.rotateAble = true;
 						twitch = false;
@@ -79,14 +79,14 @@ public class HandleScript15 : MonoBehaviour
 			{
 				if (twitch)
 				{
-					base.transform.localScale = normalScale;
+					transform.localScale = normalScale;
 					yield return new WaitForSeconds(0.5f);
-					base.transform.localScale = twitchScale;
+					transform.localScale = twitchScale;
 					yield return new WaitForSeconds(0.5f);
 				}
 				else
 				{
-					base.transform.localScale = normalScale;
+					transform.localScale = normalScale;
 					yield return 0;
 				}
 			}

@@ -95,8 +95,8 @@ public class WheelScript15 : MonoBehaviour
 		snowFlakesParticle.enableEmission = false;
 		// A higher difficulty shrinks each shave step; at difficulty 1 the ice texture moves
 		// 0.98/2/15 ≈ 0.033 per shave, so about 30 shaves reach the 0.98 end.
-		stickAdditionY = 1.47f / (0 + GameManager.difficulty * 2) / 15f;
-		iceCubeAdditionY = 0.98f / (0 + GameManager.difficulty * 2) / 15f;
+		stickAdditionY = 1.47f / (GameManager.difficulty * 2) / 15f;
+		iceCubeAdditionY = 0.98f / (GameManager.difficulty * 2) / 15f;
 		shinyIceAdditionX = 0.27f;
 		upgradeLevel = Convert.ToInt32(DataHandler.playerData.GameUpgrade[GameManager.currentGameId - 1]) - 48;
 		shaverSprite.sprite = shaver[upgradeLevel];
@@ -148,50 +148,46 @@ public class WheelScript15 : MonoBehaviour
 		// exist here.
 		if (!GameManager.paused && !GameManager.end && !GameManager.tutorial && GameManager.instructionShown && rotateAble)
 		{
-			Vector3 vector = Camera.main.WorldToScreenPoint(base.transform.position);
-			vector = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0f) - vector;
-			float f = Mathf.Atan2(vector.y, vector.x);
+			Vector3 direction = Camera.main.WorldToScreenPoint(transform.position);
+			direction = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0f) - direction;
+			float radians = Mathf.Atan2(direction.y, direction.x);
 			// Converts radians to degrees and turns the angle so that 0 points up; the lines after
 			// it remap the value into 0..360.
-			nextAngle = f * 57.29578f - 90f;
-			float num = nextAngle;
-			if (num < 0f)
+			nextAngle = radians * Mathf.Rad2Deg - 90f;
+			float clockwiseAngle = nextAngle;
+			if (clockwiseAngle < 0f)
 			{
-				num *= -1f;
+				clockwiseAngle *= -1f;
 			}
-			else if (num > 0f)
+			else if (clockwiseAngle > 0f)
 			{
-				num = 360f - num;
+				clockwiseAngle = 360f - clockwiseAngle;
 			}
 			// float.MinValue marks that no angle has been seen yet, so the first frame only
 			// records the angle and shaves nothing.
 			if (prevAngle == float.MinValue)
 			{
-				prevAngle = num;
+				prevAngle = clockwiseAngle;
 			}
 			else
 			{
-				base.transform.rotation = Quaternion.AngleAxis(nextAngle, Vector3.forward);
+				transform.rotation = Quaternion.AngleAxis(nextAngle, Vector3.forward);
 				// Crossing into a new 18 degree sector shaves once, whichever direction the crank
 				// turns.
-				if ((int)(prevAngle / 18f) != (int)(num / 18f))
+				if ((int)(prevAngle / 18f) != (int)(clockwiseAngle / 18f))
 				{
 					reduceIce = true;
 				}
-				prevAngle = num;
+				prevAngle = clockwiseAngle;
 				if (reduceIce)
 				{
-					Vector2 vector2 = default(Vector2);
-					vector2.x = iceCubeSprite.material.GetTextureOffset("_AlphaTex").x;
-					vector2.y = iceCubeSprite.material.GetTextureOffset("_AlphaTex").y;
-					Vector2 vector3 = default(Vector2);
-					vector3.x = iceCubeShinySprite.material.GetTextureOffset("_AlphaTex").x;
-					vector3.y = iceCubeShinySprite.material.GetTextureOffset("_AlphaTex").y;
+					Vector2 iceOffset = iceCubeSprite.material.GetTextureOffset("_AlphaTex");
+					Vector2 shineOffset = iceCubeShinySprite.material.GetTextureOffset("_AlphaTex");
 					if (PseudoRandom() && upgradeLevel > 0)
 					{
 						for (int i = 0; i < grateTimes; i++)
 						{
-							vector2.y += iceCubeAdditionY;
+							iceOffset.y += iceCubeAdditionY;
 							Vector3 position = stickTransform.position;
 							position.y -= stickAdditionY;
 							stickTransform.position = position;
@@ -203,21 +199,21 @@ public class WheelScript15 : MonoBehaviour
 					}
 					else
 					{
-						vector2.y += iceCubeAdditionY;
+						iceOffset.y += iceCubeAdditionY;
 						Vector3 position = stickTransform.position;
 						position.y -= stickAdditionY;
 						stickTransform.position = position;
 					}
-					vector3.y = vector2.y;
-					vector3.x -= shinyIceAdditionX;
+					shineOffset.y = iceOffset.y;
+					shineOffset.x -= shinyIceAdditionX;
 					// Once the shine offset reaches -3.86 it wraps back to 1, so the shine keeps
 					// sweeping across the ice.
-					if (vector3.x <= -3.86f)
+					if (shineOffset.x <= -3.86f)
 					{
-						vector3.x = 1f;
+						shineOffset.x = 1f;
 					}
-					iceCubeSprite.material.SetTextureOffset("_AlphaTex", vector2);
-					iceCubeShinySprite.material.SetTextureOffset("_AlphaTex", vector3);
+					iceCubeSprite.material.SetTextureOffset("_AlphaTex", iceOffset);
+					iceCubeShinySprite.material.SetTextureOffset("_AlphaTex", shineOffset);
 					if (!snowFlakesParticle.isPlaying)
 					{
 						snowFlakesParticle.Emit(100);
@@ -277,8 +273,8 @@ public class WheelScript15 : MonoBehaviour
 	/// </summary>
 	private bool PseudoRandom()
 	{
-		float num = UnityEngine.Random.Range(1, 101);
-		if (num <= curRand)
+		float roll = UnityEngine.Random.Range(1, 101);
+		if (roll <= curRand)
 		{
 			curRand = minRandVal;
 			return true;

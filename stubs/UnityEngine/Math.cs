@@ -126,6 +126,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float Deg2Rad = (float)(Math.PI / 180.0);
+		public const float Rad2Deg = (float)(180.0 / Math.PI);
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
