@@ -49,7 +49,7 @@ public class GlobalScript14 : MonoBehaviour
 
 	public TopBarScript topBarScript;
 
-	private Vector2 startPos = default(Vector2);
+	private Vector2 startPos;
 
 	private Vector2 endPos;
 
@@ -160,12 +160,12 @@ public class GlobalScript14 : MonoBehaviour
 				{
 					if (Input.GetTouch(0).phase == TouchPhase.Began)
 					{
-						Vector3 vector = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-						Vector2 vector2 = new Vector2(vector.x, vector.y);
-						if (collider == Physics2D.OverlapPoint(vector2))
+						Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+						Vector2 touchPos = new Vector2(worldPos.x, worldPos.y);
+						if (collider == Physics2D.OverlapPoint(touchPos))
 						{
 							touched = true;
-							startPos = vector2;
+							startPos = touchPos;
 							// At the top upgrade the first touch on a drink freezes the countdown
 							// for 0.5 s, and only once per drink because timerPaused stays set
 							// until the next spawn.
@@ -179,9 +179,8 @@ public class GlobalScript14 : MonoBehaviour
 					}
 					else if (Input.GetTouch(0).phase == TouchPhase.Moved && touched)
 					{
-						Vector3 vector3 = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-						Vector2 vector4 = new Vector2(vector3.x, vector3.y);
-						endPos = vector4;
+						Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+						endPos = new Vector2(worldPos.x, worldPos.y);
 						if (Mathf.Abs(endPos.x - startPos.x) >= 0.2f)
 						{
 							gameState = 4;
@@ -308,12 +307,10 @@ public class GlobalScript14 : MonoBehaviour
 
 	private void updateTimeText()
 	{
-		int num = (int)swipeCountdown;
+		int seconds = (int)swipeCountdown;
 		// The fraction becomes milliseconds padded to three digits, so 1.05 s is shown as "1.050".
-		int num2 = (int)(Mathf.Repeat(swipeCountdown, 1f) * 1000f);
-		string text = string.Empty + num;
-		string text2 = num2.ToString("000");
-		timeTextScript.setText(text + "." + text2);
+		int milliseconds = (int)(Mathf.Repeat(swipeCountdown, 1f) * 1000f);
+		timeTextScript.setText(seconds + "." + milliseconds.ToString("000"));
 	}
 
 	/// <summary>
