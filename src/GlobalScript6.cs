@@ -70,10 +70,10 @@ public class GlobalScript6 : MonoBehaviour
         cheeseGratePool = 10;
 
         cheeseSprite.material.SetTextureOffset("_AlphaTex", new Vector2(cheeseSlideMin, cheeseStartingY));
-        Vector3 localScale = crumbs.position;
-        localScale.x = 0;
-        localScale.y = crumbsStartingY;
-        crumbs.position = localScale;
+        Vector3 crumbsPos = crumbs.position;
+        crumbsPos.x = 0;
+        crumbsPos.y = crumbsStartingY;
+        crumbs.position = crumbsPos;
         lerpValue = 0;
         lerpProgress = 1;
         touched = false;
@@ -269,9 +269,9 @@ public class GlobalScript6 : MonoBehaviour
     {
         if (crumbs.position.y < crumbsEndingY)
         {
-            Vector3 localScale = crumbs.position;
-            localScale.y += crumbsAdditionY;
-            crumbs.position = localScale;
+            Vector3 crumbsPos = crumbs.position;
+            crumbsPos.y += crumbsAdditionY;
+            crumbs.position = crumbsPos;
         }
     }
 
