@@ -1,4 +1,4 @@
-// The plain slips of issues 9, 12 and 17, each through its script as the game runs it.
+// Slips that gave wrong results in play, each through its script as the game runs it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
